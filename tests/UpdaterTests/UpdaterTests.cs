@@ -1,0 +1,226 @@
+using System.Drawing;
+using System.Windows.Forms;
+using ThresherUltimateCustomerFWU;
+using Xunit;
+
+namespace UpdaterTests
+{
+    public class UpdaterTests
+    {
+        static Package Package()
+        {
+            return new Package();
+        }
+
+        [Fact]
+        public void Start_ShowsProductTitleAndThePlugPromptOfEachLayout()
+        {
+            Package package = Package();
+            package.ProductName = "Test Headset";
+            Session.Run(package, Session.Conf(donglePlugged: 0), s =>
+            {
+                Assert.Equal(string.Format(ResourceStr.Title, "TEST HEADSET"), s.Form.Text);
+                Assert.Equal(s.Form.Text, s["labelHeader"].Text);
+                s.WaitFor(() => Common.headsetconnected, "headset found");
+                Assert.False(Common.dongleconnected);
+                Assert.True(s["labelplugheadset"].Visible);
+                Assert.Equal(ResourceStr.ConnHeadsetbychargingcable, s["labelplugheadset"].Text);
+                Assert.False(s["labelplugdongle"].Visible);
+                Assert.False(s["buttonUpdate"].Enabled);
+            });
+            package.DonglePID = "051C";
+            Session.Run(package, Session.Conf(donglePlugged: 0, donglePid: "051C"), s =>
+            {
+                s.WaitFor(() => s["labelplugdongle"].Visible, "dongle prompt");
+                Assert.Equal(ResourceStr.Plugdongle, s["labelplugdongle"].Text);
+                s.WaitFor(() => s.Boxes.Count > 0, "close-applications notice");
+                Assert.StartsWith(ResourceStr.closesynapse, s.Boxes[0]);
+            });
+        }
+
+        [Fact]
+        public void PluggingTheSecondDeviceChecksVersionsAndUnpluggingWhileIdleHidesThem()
+        {
+            Session.Run(Package(), Session.Conf(headsetPlugged: 0), s =>
+            {
+                s.WaitFor(() => Common.dongleconnected, "dongle found");
+                Assert.False(s["labelDongleVer"].Visible);
+                Session.Devices(Session.Conf());
+                s.WaitFor(() => s["buttonUpdate"].Enabled, "version check after plugging");
+                Assert.True(s["labelHeadsetCurFWver"].Visible);
+                Session.Devices(Session.Conf(headsetPlugged: 0));
+                s.WaitFor(() => !s["buttonUpdate"].Enabled, "Update disabled after unplugging");
+                Assert.False(s["labelDongleVer"].Visible);
+                Assert.False(s["labelHeadsetCurFWver"].Visible);
+                Assert.False(s["labelPromptMessage"].Visible);
+            });
+        }
+
+        [Fact]
+        public void VersionCheck_ShowsVersionsAndOffersUpdateOnlyForANewerImage()
+        {
+            Session.Run(Package(), Session.Conf(headset: 3, dongle: 4), s =>
+            {
+                s.WaitFor(() => s["labelPromptMessage"].Visible, "version check");
+                Assert.Equal(ResourceStr.updatereq, s["labelPromptMessage"].Text);
+                Assert.True(s["buttonUpdate"].Enabled);
+                Assert.Equal(ResourceStr.donglever + "4", s["labelDongleVer"].Text);
+                Assert.Equal(ResourceStr.headsetver + "3", s["labelHeadsetCurFWver"].Text);
+                Assert.Equal(ResourceStr.lastestver + "5", s["labeldongletargetver"].Text);
+                Assert.Equal(ResourceStr.lastestver + "5", s["labelheadsettargetver"].Text);
+            });
+            Session.Run(Package(), Session.Conf(headset: 6, dongle: 5), s =>
+            {
+                s.WaitFor(() => s["labelPromptMessage"].Text == ResourceStr.noneedupdate, "no update needed");
+                Assert.False(s["buttonUpdate"].Enabled);
+                Assert.False(s["buttonPair"].Visible);
+            });
+        }
+
+        [Fact]
+        public void Update_WritesDongleThenHeadsetVerifiesResetsAndPairs()
+        {
+            Session.Run(Package(), Session.Conf(pairedto: "0x9"), s =>
+            {
+                s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
+                s.Click("buttonUpdate");
+                s.WaitFor(() => s["buttonPair"].Visible && s["buttonPair"].Enabled, "pairing offered after the update", 60);
+                Assert.Equal(5, s.Version(false));
+                Assert.Equal(5, s.Version(true));
+                Assert.Equal(ResourceStr.headsetver + "5", s["labelHeadsetCurFWver"].Text);
+                s.Click("buttonPair");
+                s.WaitFor(() => s.Form.IsDisposed, "congratulation page");
+                Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
+                ulong[] ids = s.PairIds();
+                Assert.Equal(ids[0], ids[1]);
+            });
+        }
+
+        [Fact]
+        public void Update_WritesADeviceFoundInBootloaderModeInOneCall()
+        {
+            Session.Run(Package(), Session.Conf(headsetMode: "bl", dongle: 5), s =>
+            {
+                s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
+                Assert.Equal(ResourceStr.headsetver, s["labelHeadsetCurFWver"].Text);
+                s.Click("buttonUpdate");
+                s.WaitFor(() => s.Form.IsDisposed, "pairing after the update", 60);
+                Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
+                Assert.Equal(5, s.Version(true));
+            });
+        }
+
+        [Fact]
+        public void Update_ProgramsTheCXImageThenTheDongle()
+        {
+            Package package = Package();
+            package.UpdateCX = true;
+            Session.Run(package, Session.Conf(headset: 5, dongle: 3, cx: 2), s =>
+            {
+                s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
+                Assert.Equal(ResourceStr.donglever + "3.2", s["labelDongleVer"].Text);
+                s.Click("buttonUpdate");
+                s.WaitFor(() => s["buttonPair"].Visible && s["buttonPair"].Enabled, "pairing offered after the update", 60);
+                Assert.Equal(4, new DeviceInterface().GetCXFirmwareVer());
+                Assert.Equal(5, s.Version(false));
+                Assert.Equal(ResourceStr.donglever + "5.4", s["labelDongleVer"].Text);
+            });
+        }
+
+        [Fact]
+        public void PairButton_PairsAHeadsetPairedElsewhereAndMovesToCongratulation()
+        {
+            Session.Run(Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
+            {
+                s.WaitFor(() => s["buttonPair"].Enabled, "pairing offered");
+                Assert.Equal(ResourceStr.pairreq, s["labelPromptMessage"].Text);
+                s.Click("buttonPair");
+                s.WaitFor(() => s.Form.IsDisposed, "congratulation page");
+                Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
+                ulong[] ids = s.PairIds();
+                Assert.Equal(ids[0], ids[1]);
+            });
+        }
+
+        [Fact]
+        public void Cancel_ClosesTheProgram()
+        {
+            Session.Run(Package(), Session.Conf(), s =>
+            {
+                s.Click("buttonCancel");
+                Assert.True(s.Form.IsDisposed);
+                Assert.Equal(PageIndex.Close, Common.NextPage);
+            });
+        }
+
+        [Fact]
+        public void DeviceLibraryFailingToStart_ShowsInitFailure()
+        {
+            Session.Run(Package(), null, s =>
+            {
+                s.WaitFor(() => s["labelPromptMessage"].Visible, "failure prompt");
+                Assert.Equal(ResourceStr.initdllfail, s["labelPromptMessage"].Text);
+                Assert.Equal(Color.Red, s["labelPromptMessage"].ForeColor);
+                Assert.Equal(new[] { ResourceStr.initdllfail }, s.Boxes);
+            });
+        }
+
+        /// <summary>
+        /// Starts a dongle update and unplugs the dongle while it is being written.
+        /// </summary>
+        static void UnplugDuringWrite(Session s)
+        {
+            s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
+            s.Click("buttonUpdate");
+            s.WaitFor(() => s["labelUpdateprogress"].Text != "0%", "writing");
+            Session.Devices(Session.Conf(headset: 5, donglePlugged: 0));
+        }
+
+        [Fact]
+        public void FailedWrite_AnsweredCancel_ShowsTheFailureAndEnablesCancel()
+        {
+            Session.Run(Package(), Session.Conf(headset: 5), s =>
+            {
+                UnplugDuringWrite(s);
+                s.WaitFor(() => s["labelPromptMessage"].Text == ResourceStr.donglefail, "failure prompt");
+                Assert.Equal(new[] { ResourceStr.donglefail + ResourceStr.retryprompt }, s.Boxes);
+                Assert.Equal(Color.Red, s["labelPromptMessage"].ForeColor);
+                Assert.True(s["buttonCancel"].Enabled);
+            });
+        }
+
+        [Fact]
+        public void FailedWrite_AnsweredRetry_WritesAgain()
+        {
+            Session.Run(Package(), Session.Conf(headset: 5), s =>
+            {
+                s.Answer = text =>
+                {
+                    // The dongle is plugged back in before Retry; it returns in bootloader mode.
+                    Session.Devices(Session.Conf(headset: 5));
+                    return Common.dongleconnected ? DialogResult.Retry : DialogResult.None;
+                };
+                UnplugDuringWrite(s);
+                s.WaitFor(() => s["buttonPair"].Visible && s["buttonPair"].Enabled, "pairing offered after the update", 60);
+                Assert.Equal(new[] { ResourceStr.donglefail + ResourceStr.retryprompt }, s.Boxes);
+                Assert.Equal(5, s.Version(false));
+            });
+        }
+
+        [Fact]
+        public void Pairing_WithTheDongleGone_Fails()
+        {
+            Session.Run(Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
+            {
+                s.Answer = text => DialogResult.OK;
+                s.WaitFor(() => s["buttonPair"].Enabled, "pairing offered");
+                Session.Devices(Session.Conf(headset: 5, dongle: 5, pairedto: "0x9", donglePlugged: 0));
+                s.WaitFor(() => !Common.dongleconnected, "dongle gone");
+                s.Click("buttonPair");
+                s.WaitFor(() => s.Boxes.Contains("Pairing Fail!"), "pairing failure");
+                Assert.Equal(new[] { ResourceStr.checkbasestation, "Pairing Fail!" }, s.Boxes);
+                Assert.False(s.Form.IsDisposed);
+            });
+        }
+    }
+}
