@@ -91,6 +91,16 @@ namespace ThresherUltimateCustomerFWU
             {
                 return !(a == b);
             }
+
+            public override bool Equals(object obj)
+            {
+                return obj is VidPid && this == (VidPid)obj;
+            }
+
+            public override int GetHashCode()
+            {
+                return (vid + pid).ToUpperInvariant().GetHashCode();
+            }
         }
     }
 

@@ -31,7 +31,10 @@ namespace ThresherUltimateCustomerFWU
                     return;
                 // A page that closes without choosing the next one ends the program.
                 Common.NextPage = PageIndex.Close;
-                Application.Run(page);
+                // A modal loop ends when its page closes, even when the page closes from inside
+                // Application.DoEvents, where Mono's Application.Run would miss it.
+                page.ShowDialog();
+                page.Dispose();
             }
         }
 
