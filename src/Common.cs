@@ -27,7 +27,7 @@ namespace ThresherUltimateCustomerFWU
         /// </summary>
         public static string resfile = "";
         /// <summary>
-        /// Length of FW.bin, set by the packet-by-packet write.
+        /// Length of FW.bin, set by the write and read by the verify.
         /// </summary>
         public static long filelen = 0;
         /// <summary>

@@ -1024,8 +1024,8 @@ namespace ThresherUltimateCustomerFWU
                 Status ret = Status.Status_FAILURE;
                 byte retrycount = 5;
                 bool findsamearr = false;
-                // The packet count comes from Common.filelen, set by the packet-by-packet write
-                // path, not from this stream's length. Both must describe the same FW.bin.
+                // The packet count comes from Common.filelen, which either write path sets from
+                // the FW.bin it wrote.
                 int packet_number = (int)Common.filelen / Common.PACKLEN;
                 if (Common.filelen % Common.PACKLEN > 0)
                     packet_number++;
@@ -1401,6 +1401,7 @@ namespace ThresherUltimateCustomerFWU
             // The whole image is passed in one call. The Status it returns is kept in updateresult
             // for the polling worker.
             updateresult = this.device.ProgramWithFWData(h, PartType.part_24C256B, (uint)temp.Length, temp);
+            Common.filelen = temp.Length;
             fs.Close();
             br.Close();
         }
@@ -1555,9 +1556,8 @@ namespace ThresherUltimateCustomerFWU
                 Status ret = Status.Status_FAILURE;
                 uint i;
                 int retrycount = 5;
-                // Common.filelen is set here and read again by the verify worker to size its
-                // packet loop. Verify therefore depends on this path having run for the same
-                // FW.bin.
+                // Common.filelen is set here (and in RomUpdate) and read again by the verify
+                // worker to size its packet loop.
                 Common.filelen = br.BaseStream.Length;
                 // The packet count rounds up so a trailing partial packet is still sent. Example:
                 // 1000 bytes in 16-byte packets gives 62 full packets plus 1.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ThresherUltimateCustomerFWU;
@@ -104,9 +105,17 @@ namespace UpdaterTests
                 s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
                 Assert.Equal(ResourceStr.headsetver, s["labelHeadsetCurFWver"].Text);
                 s.Click("buttonUpdate");
-                s.WaitFor(() => s.Form.IsDisposed, "pairing after the update", 60);
+                HashSet<int> progress = new HashSet<int>();
+                s.WaitFor(() =>
+                {
+                    if (!s.Form.IsDisposed)
+                        progress.Add(int.Parse(s["labelUpdateprogress"].Text.TrimEnd('%')));
+                    return s.Form.IsDisposed;
+                }, "pairing after the update", 60);
                 Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
                 Assert.Equal(5, s.Version(true));
+                // The write fills 0-50 and the verify, packet by packet, 50-100.
+                Assert.Contains(progress, p => p > 50 && p < 100);
             });
         }
 
