@@ -63,10 +63,7 @@ namespace ThresherUltimateCustomerFWU
         public void Start(IntPtr window)
         {
             IntPtr filter = Marshal.AllocHGlobal(DBCC_NAME_OFFSET + 4);
-            for (int i = 0; i < DBCC_NAME_OFFSET + 4; i += 4)
-            {
-                Marshal.WriteInt32(filter, i, 0);
-            }
+            Marshal.Copy(new byte[DBCC_NAME_OFFSET + 4], 0, filter, DBCC_NAME_OFFSET + 4);
             Marshal.WriteInt32(filter, 0, DBCC_NAME_OFFSET + 4);
             Marshal.WriteInt32(filter, 4, DBT_DEVTYP_DEVICEINTERFACE);
             RegisterDeviceNotification(window, filter, DEVICE_NOTIFY_WINDOW_HANDLE | DEVICE_NOTIFY_ALL_INTERFACE_CLASSES);

@@ -64,6 +64,7 @@ static pthread_mutex_t lk = PTHREAD_MUTEX_INITIALIZER;
 static char *ctlpath, *ctltext;
 static char lastkey[MAXLINES][64], lastval[MAXLINES][64];
 static int nlast;
+static int quiet; /* while initAVDLL reads the devices that are there at the start */
 
 /* ---- window messages ---- */
 static pthread_mutex_t xlk = PTHREAD_MUTEX_INITIALIZER;
@@ -83,8 +84,11 @@ static int xerror(Display *d, XErrorEvent *e)
     return prevhandler ? prevhandler(d, e) : 0;
 }
 
+/* Called with lk held. */
 static void announce(uint32_t id, int arrival)
 {
+    if (quiet)
+        return;
     pthread_mutex_lock(&xlk);
     if (!xdpy && nwindows > 0 && (xdpy = XOpenDisplay(NULL)) != NULL) {
         postatom = XInternAtom(xdpy, "_SWF_PostMessageAtom", False);
@@ -298,15 +302,9 @@ int initAVDLL(void)
     free(ctltext);
     ctlpath = strdup(path);
     ctltext = strdup(text);
-    /* devices that are there at the start are not announced */
-    pthread_mutex_lock(&xlk);
-    int windowcount = nwindows;
-    nwindows = 0;
-    pthread_mutex_unlock(&xlk);
+    quiet = 1;
     applyfile(text, 1);
-    pthread_mutex_lock(&xlk);
-    nwindows = windowcount;
-    pthread_mutex_unlock(&xlk);
+    quiet = 0;
     if (!watcher)
         pthread_create(&watcher, NULL, watch, NULL);
     pthread_mutex_unlock(&lk);
