@@ -8,15 +8,22 @@ namespace UpdaterTests
 {
     public class UpdaterTests
     {
-        static Package Package()
+        /// <summary>
+        /// Clicks Pair and expects the congratulation page with the headset paired to the dongle.
+        /// </summary>
+        static void PairToCongratulation(Session s)
         {
-            return new Package();
+            s.Click("buttonPair");
+            s.WaitFor(() => s.Form.IsDisposed, "congratulation page");
+            Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
+            ulong[] ids = s.PairIds();
+            Assert.Equal(ids[0], ids[1]);
         }
 
         [Fact]
         public void Start_ShowsProductTitleAndThePlugPromptOfEachLayout()
         {
-            Package package = Package();
+            Package package = new Package();
             package.ProductName = "Test Headset";
             Session.Run(package, Session.Conf(donglePlugged: 0), s =>
             {
@@ -42,7 +49,7 @@ namespace UpdaterTests
         [Fact]
         public void PluggingTheSecondDeviceChecksVersionsAndUnpluggingWhileIdleHidesThem()
         {
-            Session.Run(Package(), Session.Conf(headsetPlugged: 0), s =>
+            Session.Run(new Package(), Session.Conf(headsetPlugged: 0), s =>
             {
                 s.WaitFor(() => Common.dongleconnected, "dongle found");
                 Assert.False(s["labelDongleVer"].Visible);
@@ -60,7 +67,7 @@ namespace UpdaterTests
         [Fact]
         public void VersionCheck_ShowsVersionsAndOffersUpdateOnlyForANewerImage()
         {
-            Session.Run(Package(), Session.Conf(headset: 3, dongle: 4), s =>
+            Session.Run(new Package(), Session.Conf(headset: 3, dongle: 4), s =>
             {
                 s.WaitFor(() => s["labelPromptMessage"].Visible, "version check");
                 Assert.Equal(ResourceStr.updatereq, s["labelPromptMessage"].Text);
@@ -70,7 +77,7 @@ namespace UpdaterTests
                 Assert.Equal(ResourceStr.lastestver + "5", s["labeldongletargetver"].Text);
                 Assert.Equal(ResourceStr.lastestver + "5", s["labelheadsettargetver"].Text);
             });
-            Session.Run(Package(), Session.Conf(headset: 6, dongle: 5), s =>
+            Session.Run(new Package(), Session.Conf(headset: 6, dongle: 5), s =>
             {
                 s.WaitFor(() => s["labelPromptMessage"].Text == ResourceStr.noneedupdate, "no update needed");
                 Assert.False(s["buttonUpdate"].Enabled);
@@ -81,7 +88,7 @@ namespace UpdaterTests
         [Fact]
         public void Update_WritesDongleThenHeadsetVerifiesResetsAndPairs()
         {
-            Session.Run(Package(), Session.Conf(pairedto: "0x9"), s =>
+            Session.Run(new Package(), Session.Conf(pairedto: "0x9"), s =>
             {
                 s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
                 s.Click("buttonUpdate");
@@ -89,18 +96,14 @@ namespace UpdaterTests
                 Assert.Equal(5, s.Version(false));
                 Assert.Equal(5, s.Version(true));
                 Assert.Equal(ResourceStr.headsetver + "5", s["labelHeadsetCurFWver"].Text);
-                s.Click("buttonPair");
-                s.WaitFor(() => s.Form.IsDisposed, "congratulation page");
-                Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
-                ulong[] ids = s.PairIds();
-                Assert.Equal(ids[0], ids[1]);
+                PairToCongratulation(s);
             });
         }
 
         [Fact]
         public void Update_WritesADeviceFoundInBootloaderModeInOneCall()
         {
-            Session.Run(Package(), Session.Conf(headsetMode: "bl", dongle: 5), s =>
+            Session.Run(new Package(), Session.Conf(headsetMode: "bl", dongle: 5), s =>
             {
                 s.WaitFor(() => s["buttonUpdate"].Enabled, "update offered");
                 Assert.Equal(ResourceStr.headsetver, s["labelHeadsetCurFWver"].Text);
@@ -122,7 +125,7 @@ namespace UpdaterTests
         [Fact]
         public void Update_ProgramsTheCXImageThenTheDongle()
         {
-            Package package = Package();
+            Package package = new Package();
             package.UpdateCX = true;
             Session.Run(package, Session.Conf(headset: 5, dongle: 3, cx: 2), s =>
             {
@@ -139,22 +142,18 @@ namespace UpdaterTests
         [Fact]
         public void PairButton_PairsAHeadsetPairedElsewhereAndMovesToCongratulation()
         {
-            Session.Run(Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
+            Session.Run(new Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
             {
                 s.WaitFor(() => s["buttonPair"].Enabled, "pairing offered");
                 Assert.Equal(ResourceStr.pairreq, s["labelPromptMessage"].Text);
-                s.Click("buttonPair");
-                s.WaitFor(() => s.Form.IsDisposed, "congratulation page");
-                Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
-                ulong[] ids = s.PairIds();
-                Assert.Equal(ids[0], ids[1]);
+                PairToCongratulation(s);
             });
         }
 
         [Fact]
         public void Cancel_ClosesTheProgram()
         {
-            Session.Run(Package(), Session.Conf(), s =>
+            Session.Run(new Package(), Session.Conf(), s =>
             {
                 s.Click("buttonCancel");
                 Assert.True(s.Form.IsDisposed);
@@ -165,7 +164,7 @@ namespace UpdaterTests
         [Fact]
         public void DeviceLibraryFailingToStart_ShowsInitFailure()
         {
-            Session.Run(Package(), null, s =>
+            Session.Run(new Package(), null, s =>
             {
                 s.WaitFor(() => s["labelPromptMessage"].Visible, "failure prompt");
                 Assert.Equal(ResourceStr.initdllfail, s["labelPromptMessage"].Text);
@@ -188,7 +187,7 @@ namespace UpdaterTests
         [Fact]
         public void FailedWrite_AnsweredCancel_ShowsTheFailureAndEnablesCancel()
         {
-            Session.Run(Package(), Session.Conf(headset: 5), s =>
+            Session.Run(new Package(), Session.Conf(headset: 5), s =>
             {
                 UnplugDuringWrite(s);
                 s.WaitFor(() => s["labelPromptMessage"].Text == ResourceStr.donglefail, "failure prompt");
@@ -201,7 +200,7 @@ namespace UpdaterTests
         [Fact]
         public void FailedWrite_AnsweredRetry_WritesAgain()
         {
-            Session.Run(Package(), Session.Conf(headset: 5), s =>
+            Session.Run(new Package(), Session.Conf(headset: 5), s =>
             {
                 s.Answer = text =>
                 {
@@ -219,7 +218,7 @@ namespace UpdaterTests
         [Fact]
         public void Pairing_WithTheDongleGone_Fails()
         {
-            Session.Run(Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
+            Session.Run(new Package(), Session.Conf(headset: 5, dongle: 5, pairedto: "0x9"), s =>
             {
                 s.Answer = text => DialogResult.OK;
                 s.WaitFor(() => s["buttonPair"].Enabled, "pairing offered");
