@@ -14,7 +14,6 @@ namespace ThresherUltimateCustomerFWU
         {
             Label labelCongratulation = new Label();
             MyButton buttonFinish = new MyButton();
-            labelCongratulation.Name = "labelCongratulation";
             labelCongratulation.Text = ResourceStr.congratulation;
             labelCongratulation.ForeColor = Common.greendarktheme;
             labelCongratulation.BackColor = Color.Transparent;
@@ -22,7 +21,6 @@ namespace ThresherUltimateCustomerFWU
             labelCongratulation.TextAlign = ContentAlignment.MiddleCenter;
             labelCongratulation.Location = new Point(9, 250);
             labelCongratulation.Size = new Size(712, 60);
-            buttonFinish.Name = "buttonFinish";
             buttonFinish.Text = ResourceStr.finish;
             buttonFinish.EnabledSet = true;
             buttonFinish.FlatStyle = FlatStyle.Flat;

@@ -19,7 +19,6 @@ namespace ThresherUltimateCustomerFWU
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             LoadPackage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PackageName));
-            Common.NextPage = PageIndex.ConnHeadsetandUpdater;
             while (true)
             {
                 Form page;
