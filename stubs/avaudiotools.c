@@ -26,6 +26,7 @@
  */
 #define _GNU_SOURCE
 #include <X11/Xlib.h>
+#include <fcntl.h>
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -225,20 +226,19 @@ static void apply(const char *key, const char *val)
     }
 }
 
+/* Plain system calls, not stdio: the watcher runs on while the process exits. */
 static char *readfile(const char *path, long *len)
 {
-    FILE *f = fopen(path, "rb");
-    if (!f)
+    int fd = open(path, O_RDONLY);
+    if (fd < 0)
         return NULL;
-    fseek(f, 0, SEEK_END);
-    long n = ftell(f);
-    fseek(f, 0, SEEK_SET);
+    long n = lseek(fd, 0, SEEK_END);
     char *buf = malloc(n + 1);
-    n = fread(buf, 1, n, f);
-    buf[n] = 0;
-    fclose(f);
+    n = pread(fd, buf, n, 0);
+    close(fd);
+    buf[n > 0 ? n : 0] = 0;
     if (len)
-        *len = n;
+        *len = n > 0 ? n : 0;
     return buf;
 }
 

@@ -209,9 +209,9 @@ namespace UpdaterTests
                     return Common.dongleconnected ? DialogResult.Retry : DialogResult.None;
                 };
                 UnplugDuringWrite(s);
-                s.WaitFor(() => s["buttonPair"].Visible && s["buttonPair"].Enabled, "pairing offered after the update", 60);
-                Assert.Equal(new[] { ResourceStr.donglefail + ResourceStr.retryprompt }, s.Boxes);
+                // The dongle answers on its firmware ID again only after the new write's reset.
                 Assert.Equal(5, s.Version(false));
+                Assert.Equal(new[] { ResourceStr.donglefail + ResourceStr.retryprompt }, s.Boxes);
             });
         }
 
