@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using ThresherUltimateCustomerFWU;
 using Xunit;
@@ -158,6 +160,24 @@ namespace UpdaterTests
                 s.Click("buttonCancel");
                 Assert.True(s.Form.IsDisposed);
                 Assert.Equal(PageIndex.Close, Common.NextPage);
+            });
+        }
+
+        [Fact]
+        public void DraggingTheHeader_MovesTheWindowOnlyWhileTheLeftButtonIsHeld()
+        {
+            Session.Run(new Package(), Session.Conf(), s =>
+            {
+                Control header = s["labelHeader"];
+                Action<string, MouseButtons, int, int> raise = (name, button, x, y) =>
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                                   .Invoke(header, new object[] { new MouseEventArgs(button, 0, x, y, 0) });
+                Point start = s.Form.Location;
+                raise("OnMouseDown", MouseButtons.Left, 100, 40);
+                raise("OnMouseMove", MouseButtons.Left, 130, 45);
+                Assert.Equal(new Point(start.X + 30, start.Y + 5), s.Form.Location);
+                raise("OnMouseMove", MouseButtons.None, 160, 70);
+                Assert.Equal(new Point(start.X + 30, start.Y + 5), s.Form.Location);
             });
         }
 
