@@ -222,11 +222,17 @@ namespace UpdaterTests
         {
             Session.Run(new Package(), Session.Conf(headset: 5), s =>
             {
+                bool replugged = false;
                 s.Answer = text =>
                 {
-                    // The dongle is plugged back in before Retry; it returns in bootloader mode.
-                    Session.Devices(Session.Conf(headset: 5));
-                    return Common.dongleconnected ? DialogResult.Retry : DialogResult.None;
+                    // Once the window has seen the dongle go, it is plugged back in, in bootloader mode;
+                    // Retry waits until the window has seen it come back.
+                    if (!replugged && !Common.dongleconnected)
+                    {
+                        Session.Devices(Session.Conf(headset: 5));
+                        replugged = true;
+                    }
+                    return replugged && Common.dongleconnected ? DialogResult.Retry : DialogResult.None;
                 };
                 UnplugDuringWrite(s);
                 // The dongle answers on its firmware ID again only after the new write's reset.
