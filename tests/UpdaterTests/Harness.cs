@@ -42,6 +42,12 @@ namespace UpdaterTests
         /// </summary>
         static BlockingCollection<Action> uiwork = new BlockingCollection<Action>();
 
+        /// <summary>
+        /// The UI thread gets a stack to spare: each progress report that waits in the queue while
+        /// a ProgressChanged handler calls Application.DoEvents nests one handler deeper (about
+        /// 6.5 KB under Mono), up to one level a packet written and verified, and Mono gives a new
+        /// thread only 2 MB here.
+        /// </summary>
         static Session()
         {
             Environment.SetEnvironmentVariable("AVSTUB_DEVICES", control);
@@ -49,7 +55,7 @@ namespace UpdaterTests
             {
                 foreach (Action action in uiwork.GetConsumingEnumerable())
                     action();
-            });
+            }, 32 * 1024 * 1024);
             ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
