@@ -788,10 +788,11 @@ namespace ThresherUltimateCustomerFWU
                     else
                         labeldongletargetver.ForeColor = Common.lightgray;
                 }
-                // With UpdateCX, a matching CX version alone takes the no-update branch. Without
-                // it, both headset and dongle firmware must match.
+                // Headset and dongle firmware must both match. With UpdateCX, the CX version must
+                // match as well.
                 if ((Common.updateInfo.HeadsetVerSame == true && Common.updateInfo.UpdateCX == false && Common.updateInfo.DongleVerSame == true) ||
-                    (Common.updateInfo.UpdateCX == true && Common.updateInfo.DongleCXVerSame == true))//no need update
+                    (Common.updateInfo.UpdateCX == true && Common.updateInfo.DongleCXVerSame == true &&
+                     Common.updateInfo.HeadsetVerSame == true && Common.updateInfo.DongleVerSame == true))//no need update
                 {
                     this.buttonUpdate.Enabled = false;
                     // Reaching here in a reset state means the update chain has finished. Stations
@@ -1989,8 +1990,10 @@ namespace ThresherUltimateCustomerFWU
                                 if (ret != Status.Status_SUCCESS)
                                 {
                                     device.CloseHandle(device.avheadsethandle);
-                                    // This continue jumps to the k < 4 check, so it also uses up
-                                    // one of the four reads.
+                                    // The handle is opened again for the reads and pair commands
+                                    // that follow. This continue jumps to the k < 4 check, so it
+                                    // also uses up one of the four reads.
+                                    opendev(true, 0);
                                     continue;
                                 }
                                 Thread.Sleep(1000);
@@ -2236,8 +2239,8 @@ namespace ThresherUltimateCustomerFWU
         {
             Thread t = new Thread(ProgramCXFW);
             t.Start();
-            // Polls CX progress every 10 ms while the programming thread is in the Running state.
-            while (t.ThreadState == ThreadState.Running)
+            // Polls CX progress every 10 ms until the programming thread has finished.
+            while (t.IsAlive)
             {
                 Thread.Sleep(10);
                 int percent = device.GetCXFWupdateProgress();

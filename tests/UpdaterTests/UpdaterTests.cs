@@ -139,6 +139,13 @@ namespace UpdaterTests
                 Assert.Equal(5, s.Version(false));
                 Assert.Equal(ResourceStr.donglever + "5.4", s["labelDongleVer"].Text);
             });
+            // A current CX image still leaves older headset firmware to update.
+            Session.Run(package, Session.Conf(headset: 3, dongle: 5, cx: 4), s =>
+            {
+                s.WaitFor(() => s["labelPromptMessage"].Visible, "version check");
+                Assert.Equal(ResourceStr.updatereq, s["labelPromptMessage"].Text);
+                Assert.True(s["buttonUpdate"].Enabled);
+            });
         }
 
         [Fact]
