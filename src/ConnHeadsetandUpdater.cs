@@ -284,7 +284,7 @@ namespace ThresherUltimateCustomerFWU
                     // After a headset reset, the headset's own reconnect starts the version check
                     // only when the dongle was not part of the update. Otherwise the dongle's
                     // reconnect does it.
-                    if (curstate == eState.HeasetRESET && Common.dongleneedupdate == false && Common.dongleneedupdate == false)
+                    if (curstate == eState.HeasetRESET && Common.dongleneedupdate == false)
                     {
                         if (!backgroundWorkerCheckVer.IsBusy)
                         {
