@@ -1396,12 +1396,10 @@ namespace ThresherUltimateCustomerFWU
                 Array.Copy(tbyte, 0, temp, lentemp, tbyte.Length);
                 lentemp += tbyte.Length;
             }
-            int h=0;
             // obj is the handle passed to Thread.Start by the programming worker.
-            h=(int)obj;
             // The whole image is passed in one call. The Status it returns is kept in updateresult
             // for the polling worker.
-            updateresult = this.device.ProgramWithFWData(h, PartType.part_24C256B, (uint)temp.Length, temp);
+            updateresult = this.device.ProgramWithFWData((int)obj, PartType.part_24C256B, (uint)temp.Length, temp);
             Common.filelen = temp.Length;
             fs.Close();
             br.Close();
@@ -1572,9 +1570,8 @@ namespace ThresherUltimateCustomerFWU
                 byte[]blanksect=new byte[Common.PACKLEN];
                 Array.Clear(blanksect,0,Common.PACKLEN);
                 int checkrange = 256;
-                // checkpacknum counts 16-byte packets: 256 / 16 = 16. The zeroed range and the
-                // later fs.Position = checkrange match each other only while Common.PACKLEN is 16.
-                int checkpacknum = checkrange / 16;
+                // checkpacknum counts the packets in the zeroed range: 256 / 16 = 16.
+                int checkpacknum = checkrange / Common.PACKLEN;
                 for (i = 0; i < checkpacknum; i++)
                 {
                     ret = Status.Status_FAILURE;
@@ -1621,7 +1618,7 @@ namespace ThresherUltimateCustomerFWU
                 // for every packet.
                 for (i = (uint)checkpacknum; i < packet_number; i++)
                 {
-                    result = br.ReadBytes((int)Common.PACKLEN);
+                    result = br.ReadBytes(Common.PACKLEN);
                     ret = Status.Status_FAILURE;
                     retrycount = 5;
                     while (ret < Status.Status_SUCCESS && (retrycount > 0))
@@ -1671,7 +1668,7 @@ namespace ThresherUltimateCustomerFWU
                 fs.Position = 0;
                 for (i = 0; i < checkpacknum; i++)
                 {
-                    result = br.ReadBytes((int)Common.PACKLEN);
+                    result = br.ReadBytes(Common.PACKLEN);
                     ret = Status.Status_FAILURE;
                     retrycount = 5;
                     while (ret < Status.Status_SUCCESS && (retrycount > 0))
@@ -2192,7 +2189,6 @@ namespace ThresherUltimateCustomerFWU
             filelen = Convert.ToInt64(resset.GetObject("CXFileSize"));
             long datalen = 0;
             int tcount = 0;
-            int CXFWFileSectorNum = 0;
             byte[] tempbyte;
             // Sectors CXFWSector0, 1, 2… are appended until their total reaches CXFileSize.
             // Example: sectors of 4096, 4096 and 1808 bytes stop after the third, at 10000.
@@ -2201,7 +2197,6 @@ namespace ThresherUltimateCustomerFWU
                 tempbyte = (byte[])resset.GetObject("CXFWSector" + (tcount++));
                 datalen += tempbyte.Length;
                 bw.Write(tempbyte);
-                CXFWFileSectorNum++;
             }
             bw.Close();
             fs.Close();
