@@ -568,16 +568,16 @@ namespace ThresherUltimateCustomerFWU
         private bool GetDevVer(bool headset)
         {
             int handle = 0;
-            ulong pid = 0;
+            ulong devid = 0;
             if (headset)
             {
                 // The VID and PID hex strings are joined and parsed as one number. Example: "12AB"
                 // + "34CD" gives 0x12AB34CD.
-                pid = Convert.ToUInt64((Common.updateInfo.HeadsetVID + Common.updateInfo.HeadsetPID), 16);
+                devid = Convert.ToUInt64((Common.updateInfo.HeadsetVID + Common.updateInfo.HeadsetPID), 16);
             }
             else
             {
-                pid = Convert.ToUInt64((Common.updateInfo.DongleVID + Common.updateInfo.DonglePID), 16);
+                devid = Convert.ToUInt64((Common.updateInfo.DongleVID + Common.updateInfo.DonglePID), 16);
             }
             int opencount = 0;
             // Tries to open up to 10 times, one second apart, about 9 s in all. OpenAVDEV
@@ -588,7 +588,7 @@ namespace ThresherUltimateCustomerFWU
                 {
                     Thread.Sleep(1000);
                 }
-                handle = device.OpenAVDEV(pid, headset);
+                handle = device.OpenAVDEV(devid, headset);
                 opencount++;
             } while (handle == 0 && opencount < 10);
             if (handle > 0)
@@ -833,10 +833,10 @@ namespace ThresherUltimateCustomerFWU
                         int handle = 0;
                         ulong baseid = 0;
                         ulong headsetid = 0;
-                        ulong pid;
-                        pid = Convert.ToUInt64((Common.updateInfo.DongleVID + Common.updateInfo.DonglePID), 16);
+                        ulong devid;
+                        devid = Convert.ToUInt64((Common.updateInfo.DongleVID + Common.updateInfo.DonglePID), 16);
                         
-                        handle = device.OpenAVDEV(pid, false);
+                        handle = device.OpenAVDEV(devid, false);
                         if (handle > 0)
                         {
                             device.GetSystemDevID(handle, ref  baseid);
@@ -849,9 +849,9 @@ namespace ThresherUltimateCustomerFWU
                             return;
                         }
                         handle = 0;
-                        pid = Convert.ToUInt64((Common.updateInfo.HeadsetVID + Common.updateInfo.HeadsetPID), 16);
+                        devid = Convert.ToUInt64((Common.updateInfo.HeadsetVID + Common.updateInfo.HeadsetPID), 16);
                         
-                        handle = device.OpenAVDEV(pid, true);
+                        handle = device.OpenAVDEV(devid, true);
                         if (handle > 0)
                         {
                             device.GetSystemPaireArbDevID(handle, ref headsetid);
@@ -2455,7 +2455,7 @@ namespace ThresherUltimateCustomerFWU
 
         #region UI Change
         /// <summary>
-        /// Window key down
+        /// Window mouse down
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -2484,7 +2484,7 @@ namespace ThresherUltimateCustomerFWU
         }
 
         /// <summary>
-        /// Window key up
+        /// Window mouse move
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
